@@ -81,9 +81,9 @@ namespace JeuDeTaquin
 				COptions			aOptions = new COptions();
 				this.BackColor = aOptions.GetColorBkgrnd();
 
-				int nIndex = System.Windows.Forms.Application.ExecutablePath.LastIndexOf("\\");
+				int nIndex = System.Windows.Forms.Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar);
 				strAppPath = System.Windows.Forms.Application.ExecutablePath.Substring(0, nIndex);
-				m_resourcer = new CResourcerJeuDeTaquin(strAppPath + "\\JeuDeTaquinRes.txt");
+				m_resourcer = new CResourcerJeuDeTaquin(Path.Combine(strAppPath, "JeuDeTaquinRes.txt"));
 				m_resourcer.Generate();
 
 				m_game = new CGame();
@@ -123,9 +123,11 @@ namespace JeuDeTaquin
 
 		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs mea)
 		{
-			m_game.MouseDown(mea);
+			// Mono hands on a click on a (disabled) tile in the tile's coordinates
+			Point ptClient = PointToClient(Control.MousePosition);
+			m_game.MouseDown(new MouseEventArgs(mea.Button, mea.Clicks, ptClient.X, ptClient.Y, mea.Delta));
 
-			if (m_game.IsGameOver())		// if game is over
+			if (m_game.IsGameActive() && m_game.IsGameOver())		// if game is over
 			{
 				int nTime = m_game.GetTime();
 				COptions aOptions = new COptions();
@@ -309,8 +311,8 @@ namespace JeuDeTaquin
 
 		private void m_miHowToPlay_Click(object sender, System.EventArgs e)
 		{
-			int		nIndex = System.Windows.Forms.Application.ExecutablePath.LastIndexOf("\\");
-			string	strHelpFile = System.Windows.Forms.Application.ExecutablePath.Substring(0, nIndex) + "\\Help.htm";
+			int		nIndex = System.Windows.Forms.Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar);
+			string	strHelpFile = Path.Combine(System.Windows.Forms.Application.ExecutablePath.Substring(0, nIndex), "Help.htm");
 
 			System.Diagnostics.Process.Start("IExplore.exe", strHelpFile);
 		}
@@ -928,7 +930,7 @@ namespace JeuDeTaquin
 					return(false);					// terminate
 				}
 			} 
-			else if (_enumLicExistence == Common.License.LicenseConstants.EnumLicenseExistence.eleInvalid)
+			else if (_enumLicExistence == Common.License.LicenseConstants.EnumLicenseExistence.eleNoFile)
 			{
 				System.Windows.Forms.MessageBox.Show("A fatal error occurred. Please contact Tortavio Software support. Sorry for the inconvenience.", "Jeu de Taquin", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				return(false);

@@ -190,6 +190,7 @@ namespace JeuDeTaquin
           m_colorTile = Color.Cornsilk;
           m_colorBkgrnd = Color.SkyBlue;
           m_strPlayerName = "Player";
+          m_iMaxScores = (int)MaxScore.MaxScoresSuggested;
         }
     }
 }

@@ -111,12 +111,12 @@ namespace JeuDeTaquin
                 // 0x: if entry is 0, it was not imported, 1 if it was imported (must be no gaps in 
                 //             scores, if one time score has imported 1, then all the
                 //             previous ones should have had it too)
-                // xx123456: time stamp
+                // xx123456: time stamp                   - 9 digits, the last ones of a longer one
                 // xx987654: score - in number of moves   - 8 digits
                 // xxx: the name
-                String strValue = String.Format("{0}{1,8}{2,8}{3}",
+                String strValue = String.Format("{0}{1,9}{2,8}{3}",
                                                 m_asi[i].bImported ? 1 : 0, 
-                                                m_asi[i].iTimeStamp,
+                                                m_asi[i].iTimeStamp % 1000000000,
                                                 m_asi[i].iScore, 
                                                 m_asi[i].strName );
             

@@ -1,6 +1,4 @@
 using Common.License;
-using Common.Crypto;
-using Common.Util;
 
 namespace Common.License
 {

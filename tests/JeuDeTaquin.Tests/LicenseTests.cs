@@ -1,0 +1,90 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Common.License;
+using Xunit;
+
+namespace JeuDeTaquin.Tests
+{
+	public class LicenseTests : FreshInstall
+	{
+		/// <summary>
+		/// Exposes the form's mouse handler, as a click on the window calls it.
+		/// </summary>
+		class MainForm : CFormJeuDeTaquin
+		{
+			public void ClickAt(MouseEventArgs mea)
+			{
+				OnMouseDown(mea);
+			}
+		}
+
+		ProductLicense m_license = new ProductLicense(LicenseConstants.EnumProductLine.eplJeuDeTaquin);
+
+		[Fact]
+		public void StartsBehindATrialWithAGameRunning()
+		{
+			Assert.Equal(LicenseConstants.EnumLicenseExistence.eleTrial, m_license.IsValidLicense());
+			using(MainForm form = new MainForm())
+			{
+				form.Show();
+				StatusBar statusBar = form.Controls.OfType<StatusBar>().Single();
+				Assert.Equal(24, form.Controls.OfType<CTileControl>().Count());
+				Assert.Equal("Player", statusBar.Panels[1].Text);
+
+				// Game > Close, then a click on the window
+				form.Menu.MenuItems[0].MenuItems[3].PerformClick();
+				form.ClickAt(new MouseEventArgs(MouseButtons.Left, 1, 20, 60, 0));
+				Assert.Empty(form.Controls.OfType<CTileControl>());
+				Assert.Equal("No game is running", statusBar.Panels[0].Text);
+			}
+		}
+
+		[Fact]
+		public void AClickOnATileReachesTheFormInTheTilesOwnCoordinates()
+		{
+			m_license.IsValidLicense();
+			using(MainForm form = new MainForm())
+			{
+				form.Show();
+				Application.DoEvents();
+				CTileControl[] tiles = form.Controls.OfType<CTileControl>().ToArray();
+				int[] aiX = tiles.Select(t => t.Left).Distinct().OrderBy(x => x).ToArray();
+				int[] aiY = tiles.Select(t => t.Top).Distinct().OrderBy(y => y).ToArray();
+				// the blank is the one cell that no tile covers
+				Point ptBlank = (from x in aiX from y in aiY
+								 where !tiles.Any(t => t.Location == new Point(x, y))
+								 select new Point(x, y)).Single();
+				int iCol = Array.IndexOf(aiX, ptBlank.X);
+				CTileControl tile = tiles.Single(t => t.Top == ptBlank.Y && t.Left == aiX[0 < iCol ? iCol - 1 : 1]);
+
+				Cursor.Position = tile.PointToScreen(new Point(tile.Width / 2, tile.Height / 2));
+				form.ClickAt(new MouseEventArgs(MouseButtons.Left, 1, tile.Width / 2, tile.Height / 2, 0));
+				Assert.Equal(ptBlank, tile.Location);
+			}
+		}
+
+		[Fact]
+		public void ATrialOf30DaysHasExpired()
+		{
+			m_license.IsValidLicense();
+			m_license.UpdateLicenseData(DateTime.Now, DateTime.Now, LicenseConstants.TRIAL_NUMBER_OF_DAYS, LicenseConstants.DUMMY_LICENSE_KEY);
+			Assert.Equal(LicenseConstants.EnumLicenseExistence.eleTrialExpired, m_license.IsValidLicense());
+		}
+
+		[Fact]
+		public void ExitAddsTheDaysSinceTheLastUse()
+		{
+			m_license.IsValidLicense();
+			m_license.UpdateLicenseData(DateTime.Now.AddDays(-10), DateTime.Now.AddDays(-3), 5, LicenseConstants.DUMMY_LICENSE_KEY);
+			m_license.UpdateLicenseDataOnExit();
+
+			// the record's own reader gives "first use@last use@days@key@"
+			string strLine = (string)typeof(ProductLicense)
+				.GetMethod("GetLicenseLine", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_license, null);
+			Assert.Equal("8", strLine.Split('@')[2]);
+		}
+	}
+}
