@@ -111,7 +111,7 @@ namespace JeuDeTaquin
 			{
 				String strMsg = CFormJeuDeTaquin.m_resourcer.GetString("IDS_DLGPREFERENCES_INVALIDNBOFGAMES");
 				String strTitle = CFormJeuDeTaquin.m_resourcer.GetString("IDS_GAME_NAME");
-				strMsg = String.Format(strMsg, COptions.MaxScore.MaxScoresAllowed);
+				strMsg = String.Format(strMsg, (int)COptions.MaxScore.MaxScoresAllowed);
 
 				MessageBox.Show(this, strMsg, strTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				m_txtScore.Focus();
@@ -131,8 +131,10 @@ namespace JeuDeTaquin
 			}
 
 			//
-			//  Save the settings
+			//  Save the settings, unless the dialog stays open for a correction
 			//
+			if (DialogResult.None == this.DialogResult)
+				return;
 			opt.SetLevel(new_level);
 			opt.SetPlayerName(this.m_txtPName.Text);
 			opt.SetMaxScores(nScore);

@@ -120,6 +120,8 @@ namespace JeuDeTaquin
 						}
 					}
 				}
+				// a tile paints itself at its new size
+				RefreshTiles();
 			}
 		}
 

@@ -143,7 +143,6 @@ namespace JeuDeTaquin
             // 
             // button1
             // 
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.button1.Location = new System.Drawing.Point(88, 160);
             this.button1.Name = "button1";
             this.button1.TabIndex = 8;
@@ -195,8 +194,8 @@ namespace JeuDeTaquin
                 this.DialogResult = DialogResult.OK;
             else
             {
-                // Resetting DialogResult to None keeps the dialog open. Without it, the OK
-                // button's own DialogResult would close the form even on a wrong key.
+                // DialogResult stays None and the dialog open. The OK button has no DialogResult
+                // of its own: under Mono the button's OK closes the form even when reset here.
                 this.DialogResult = DialogResult.None;	// Error license number
             }
         }

@@ -67,6 +67,46 @@ namespace JeuDeTaquin.Tests
 		}
 
 		[Fact]
+		public void AWrongKeyShowsAMessageAndTheDialogStays()
+		{
+			FormLicense formLicense = new FormLicense(LicenseConstants.EnumProductLine.eplJeuDeTaquin, false, null);
+			Button[] buttons = formLicense.Controls.OfType<Button>().ToArray();
+			Form formMessage = null;
+			bool bStayed = false;
+			// OK with a wrong key; a second timer, which runs while the message is up, closes the
+			// message, then looks at the dialog and cancels it
+			Timer timerOk = new Timer(), timerCheck = new Timer();
+			timerOk.Interval = 100;
+			timerOk.Tick += (sender, ea) =>
+			{
+				timerOk.Stop();
+				formLicense.Controls.OfType<TextBox>().First().Text = "wrong";
+				buttons.Single(b => "OK" == b.Text).PerformClick();
+			};
+			timerCheck.Interval = 500;
+			timerCheck.Tick += (sender, ea) =>
+			{
+				if(null == formMessage)
+				{
+					formMessage = Application.OpenForms.Cast<Form>().First(f => f != formLicense);
+					formMessage.Close();
+				}
+				else
+				{
+					timerCheck.Stop();
+					bStayed = formLicense.Visible;
+					buttons.Single(b => "Cancel" == b.Text).PerformClick();
+				}
+			};
+			timerOk.Start();
+			timerCheck.Start();
+
+			Assert.Equal(DialogResult.Cancel, formLicense.ShowDialog());
+			Assert.True(bStayed);
+			Assert.False(m_license.LicenseFNameExist());
+		}
+
+		[Fact]
 		public void ATrialOf30DaysHasExpired()
 		{
 			m_license.IsValidLicense();
