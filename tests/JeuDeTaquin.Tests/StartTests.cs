@@ -8,7 +8,7 @@ using Xunit;
 
 namespace JeuDeTaquin.Tests
 {
-	public class LicenseTests : FreshInstall
+	public class StartTests : FreshInstall
 	{
 		/// <summary>
 		/// Exposes the form's mouse handler, as a click on the window calls it.
@@ -43,7 +43,7 @@ namespace JeuDeTaquin.Tests
 		}
 
 		[Fact]
-		public void AClickOnATileReachesTheFormInTheTilesOwnCoordinates()
+		public void AClickOnATileInTheWindowMovesThatTile()
 		{
 			m_license.IsValidLicense();
 			using(MainForm form = new MainForm())
