@@ -104,9 +104,11 @@ namespace JeuDeTaquin.Tests
 		{
 			Open(new Point(3, 1));
 			Click(6);
-			Assert.Equal(new int[] { 0, 6, 7, 8, 9 }, Enumerable.Range(0, 5).Select(j => Board(m_game).m_matrixTileNumbers[1, j]));
+			int[,] aiBoard = Board(m_game).m_matrixTileNumbers;
+			Assert.Equal(new int[] { 0, 6, 7, 8, 9 }, Enumerable.Range(0, 5).Select(j => aiBoard[1, j]));
 			Click(20);
-			Assert.Equal(new int[] { 1, 10, 15, 20, 0 }, Enumerable.Range(0, 5).Select(i => Board(m_game).m_matrixTileNumbers[i, 0]));
+			aiBoard = Board(m_game).m_matrixTileNumbers;
+			Assert.Equal(new int[] { 1, 10, 15, 20, 0 }, Enumerable.Range(0, 5).Select(i => aiBoard[i, 0]));
 
 			// off the blank's row and column, or below the board in its column: nothing more moves
 			Click(7);
