@@ -93,9 +93,10 @@ namespace JeuDeTaquin
 					String strTitle = CFormJeuDeTaquin.m_resourcer.GetString("IDS_GAME_NAME");
 					if (DialogResult.No == MessageBox.Show(this, strMsg, strTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 					{
-						// Clearing DialogResult keeps the dialog open; otherwise the OK button's
-						// DialogResult.OK would close it once this handler returns.
+						// The dialog stays open: only saved settings set DialogResult to OK (under
+						// Mono an OK, even when reset to None later, closes the dialog).
 						this.DialogResult = DialogResult.None;
+						return;
 					}
 				}
 				
@@ -116,6 +117,7 @@ namespace JeuDeTaquin
 				MessageBox.Show(this, strMsg, strTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				m_txtScore.Focus();
 				this.DialogResult = DialogResult.None;
+				return;
 			}
 
 			
@@ -131,14 +133,13 @@ namespace JeuDeTaquin
 			}
 
 			//
-			//  Save the settings, unless the dialog stays open for a correction
+			//  Save the settings
 			//
-			if (DialogResult.None == this.DialogResult)
-				return;
 			opt.SetLevel(new_level);
 			opt.SetPlayerName(this.m_txtPName.Text);
 			opt.SetMaxScores(nScore);
 			opt.SaveGameSettings();	
+			this.DialogResult = DialogResult.OK;
 		}
 
 		public bool IsLevelChanged()
@@ -294,7 +295,6 @@ namespace JeuDeTaquin
 			//
 			//  m_btnOk
 			//
-			this.m_btnOk.DialogResult = DialogResult.OK;
 			this.m_btnOk.Location = new Point(64, 240);
 			this.m_btnOk.Name = "m_btnOk";
 			this.m_btnOk.TabIndex = 4;

@@ -66,44 +66,71 @@ namespace JeuDeTaquin.Tests
 			}
 		}
 
-		[Fact]
-		public void AWrongKeyShowsAMessageAndTheDialogStays()
+		/// <summary>
+		/// Runs show, which opens a modal dialog T. While it is up: setWrong and OK; a second timer,
+		/// which runs while the message that follows is up, closes the message, then tells whether
+		/// the dialog stayed open and cancels it.
+		/// </summary>
+		bool StaysOpenAfterAWrongOk<T>(Action<T> setWrong, Action show) where T : Form
 		{
-			FormLicense formLicense = new FormLicense(LicenseConstants.EnumProductLine.eplJeuDeTaquin, false, null);
-			Button[] buttons = formLicense.Controls.OfType<Button>().ToArray();
+			T dialog = null;
 			Form formMessage = null;
 			bool bStayed = false;
-			// OK with a wrong key; a second timer, which runs while the message is up, closes the
-			// message, then looks at the dialog and cancels it
 			Timer timerOk = new Timer(), timerCheck = new Timer();
 			timerOk.Interval = 100;
 			timerOk.Tick += (sender, ea) =>
 			{
 				timerOk.Stop();
-				formLicense.Controls.OfType<TextBox>().First().Text = "wrong";
-				buttons.Single(b => "OK" == b.Text).PerformClick();
+				dialog = Application.OpenForms.OfType<T>().Single();
+				setWrong(dialog);
+				dialog.Controls.OfType<Button>().Single(b => "OK" == b.Text).PerformClick();
 			};
 			timerCheck.Interval = 500;
 			timerCheck.Tick += (sender, ea) =>
 			{
 				if(null == formMessage)
 				{
-					formMessage = Application.OpenForms.Cast<Form>().First(f => f != formLicense);
+					formMessage = Application.OpenForms.Cast<Form>().First(f => !(f is T) && !(f is CFormJeuDeTaquin));
 					formMessage.Close();
 				}
 				else
 				{
 					timerCheck.Stop();
-					bStayed = formLicense.Visible;
-					buttons.Single(b => "Cancel" == b.Text).PerformClick();
+					bStayed = dialog.Visible;
+					dialog.Controls.OfType<Button>().Single(b => "Cancel" == b.Text).PerformClick();
 				}
 			};
 			timerOk.Start();
 			timerCheck.Start();
+			show();
+			timerCheck.Stop();
+			return bStayed;
+		}
 
-			Assert.Equal(DialogResult.Cancel, formLicense.ShowDialog());
-			Assert.True(bStayed);
+		[Fact]
+		public void AWrongKeyShowsAMessageAndTheDialogStays()
+		{
+			FormLicense formLicense = new FormLicense(LicenseConstants.EnumProductLine.eplJeuDeTaquin, false, null);
+			Assert.True(StaysOpenAfterAWrongOk<FormLicense>(
+				dialog => dialog.Controls.OfType<TextBox>().First().Text = "wrong",
+				() => Assert.Equal(DialogResult.Cancel, formLicense.ShowDialog())));
 			Assert.False(m_license.LicenseFNameExist());
+		}
+
+		[Fact]
+		public void GameSettingsRefuseOver40RecordedTimesAndStayOpen()
+		{
+			m_license.IsValidLicense();
+			using(MainForm form = new MainForm())
+			{
+				form.Show();
+				// Options > Game Settings
+				Assert.True(StaysOpenAfterAWrongOk<CFormPreferences>(
+					dialog => dialog.Controls.OfType<GroupBox>().Single(g => "Game Best Times" == g.Text)
+						.Controls.OfType<TextBox>().Single().Text = "41",
+					() => form.Menu.MenuItems[2].MenuItems[2].PerformClick()));
+				Assert.Equal((int)COptions.MaxScore.MaxScoresSuggested, new COptions().GetMaxScores());
+			}
 		}
 
 		[Fact]
