@@ -19,13 +19,13 @@ namespace Common
 		}
 
 
-		public bool ReadFile( bool bGameActive, CAbstractResourcer resourcer )
+		public bool ReadFile( IGameBase game, CAbstractResourcer resourcer )
 		{
             m_strFileSelected = "";
 
 			// If there's an active game, save it first. Do it here so if user cancels the read
 			//	operation after saving the current game it will look better.
-			if ( bGameActive )
+			if ( game.IsGameActive() )
 			{
                 String strGameName = resourcer.GetString("IDS_GAME_NAME"),
                        strMsg = resourcer.GetString("IDS_OPENSAVE_SAVEGAME");
@@ -36,10 +36,11 @@ namespace Common
                 
                 if (DialogResult.Yes == res)
                 {
-				    if ( WriteFile("ShpFile1.shp", resourcer) == false)
+				    if ( WriteFile("", resourcer) == false)
                     {
                         return false;
                     }
+                    game.Save(m_strFileSelected);
 				}
 			}
 

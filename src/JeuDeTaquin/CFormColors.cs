@@ -80,15 +80,6 @@ namespace JeuDeTaquin
 			// check if values changed
 			COptions opt = new COptions();
 			
-			// Runs before the unused choice is cleared below, so it compares the colours and file
-			// name as picked in the dialog against the saved options.
-			if (
-				(opt.GetColorBkgrnd() != m_colorBkgrnd) ||
-				(opt.GetColorTiles()	!= m_colorTiles)	||
-				(opt.GetImageTileFile() != m_strImageFile)
-				)
-				m_bChanged = true;
-
             if(m_radioTileColor.Checked)
             {
                 // remove the image file name
@@ -100,6 +91,15 @@ namespace JeuDeTaquin
                 m_colorTiles = Color.Empty;
             }
 			
+			// Runs after the unused choice is cleared above, so it compares the values to be saved
+			// against the saved options.
+			if (
+				(opt.GetColorBkgrnd() != m_colorBkgrnd) ||
+				(opt.GetColorTiles()	!= m_colorTiles)	||
+				(opt.GetImageTileFile() != m_strImageFile)
+				)
+				m_bChanged = true;
+
             // put the new values in the file
             opt.SetColorBkgrnd(m_colorBkgrnd);
 			opt.SetColorTile(m_colorTiles);
@@ -126,7 +126,16 @@ namespace JeuDeTaquin
 			// The image is loaded only to confirm the saved file can be opened. If it can't, the
 			// dialog starts in colour mode even when a file name was saved.
 			if (File.Exists(m_strImageFile))
-				img = Image.FromFile(m_strImageFile);
+			{
+				try
+				{
+					img = Image.FromFile(m_strImageFile);
+				}
+				catch (OutOfMemoryException)
+				{
+					// not an image file
+				}
+			}
 
 			if (img != null)
 			{
@@ -164,6 +173,7 @@ namespace JeuDeTaquin
 				colorToSet = colorDlg.Color;
 				RefreshLabel(lbl, colorToSet);
 			}
+			colorDlg.Dispose();
 		}
 
 		private void m_radioTileColor_Click(object sender, System.EventArgs e)
@@ -190,7 +200,7 @@ namespace JeuDeTaquin
 		private void m_btnTileImage_Click(object sender, System.EventArgs e)
 		{
 			OpenFileDialog dlg = new OpenFileDialog();
-			dlg.Filter = @"Bitmap files (*.bmp;*.jpg;*.gif;*.jpeg;*.npg;*.ico)|*.bmp;*.jpg;*.gif;*.jpeg;*.npg;*.ico";
+			dlg.Filter = @"Bitmap files (*.bmp;*.jpg;*.gif;*.jpeg;*.png;*.ico)|*.bmp;*.jpg;*.gif;*.jpeg;*.png;*.ico";
 			dlg.Title = "Select Image File";
 			dlg.FileName = "";
 			dlg.CheckFileExists = true;
@@ -209,7 +219,7 @@ namespace JeuDeTaquin
 		private string GetInitialDirectory()
 		{
 			// if we already have a file defined, use it
-			if ((m_strImageFile != null) && (0 < m_strImageFile.Length)) return m_strImageFile;
+			if ((m_strImageFile != null) && (0 < m_strImageFile.Length)) return Path.GetDirectoryName(m_strImageFile);
 
 			// lets try to use Images directory off the startup directory
 			string path = Application.StartupPath + @"\Images";
@@ -421,18 +431,24 @@ namespace JeuDeTaquin
 			{
 				Graphics graph = e.Graphics;
 				// The image is reloaded and disposed on every paint, so no file handle is kept
-				// between repaints.
-				using (Image img = Image.FromFile(m_strImageFile))
+				// between repaints. A file that is not an image leaves the box empty.
+				try
 				{
-					if (img != null)
+					using (Image img = Image.FromFile(m_strImageFile))
 					{
+						if (img != null)
+						{
 
-						// The image is scaled to the whole box whatever its size, e.g. a 640x480
-						// picture is drawn at 112x96, offset by 1 pixel inside the border.
-						Rectangle rc 
-							=	new Rectangle(1, 1, m_pictTileImage.Width, m_pictTileImage.Height);
-						graph.DrawImage(img,rc, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+							// The image is scaled to the whole box whatever its size, e.g. a 640x480
+							// picture is drawn at 112x96, offset by 1 pixel inside the border.
+							Rectangle rc 
+								=	new Rectangle(1, 1, m_pictTileImage.Width, m_pictTileImage.Height);
+							graph.DrawImage(img,rc, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+						}
 					}
+				}
+				catch (OutOfMemoryException)
+				{
 				}
 			}
         }

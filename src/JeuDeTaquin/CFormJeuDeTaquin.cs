@@ -225,7 +225,14 @@ namespace JeuDeTaquin
 
 				if (aForm.IsTileImage() && System.IO.File.Exists(aForm.GetImageFileName()))
 				{
-					image = Image.FromFile(aForm.GetImageFileName());
+					try
+					{
+						image = Image.FromFile(aForm.GetImageFileName());
+					}
+					catch (OutOfMemoryException)
+					{
+						// not an image file: the tiles show their numbers
+					}
 					m_game.SetTilesBackgroundImage(image);
 					m_game.RefreshTiles();
 				}
@@ -286,9 +293,16 @@ namespace JeuDeTaquin
 			string		strPictureFile = aOptions.GetImageTileFile();
 			Image		image = null;
 
-			if (0 < strPictureFile.Length)
+			if (File.Exists(strPictureFile))
 			{
-				image = Image.FromFile(strPictureFile);
+				try
+				{
+					image = Image.FromFile(strPictureFile);
+				}
+				catch (OutOfMemoryException)
+				{
+					// not an image file: the window shows no picture
+				}
 			}
 
 			if (null != formPicture && formPicture.Visible)
@@ -314,7 +328,7 @@ namespace JeuDeTaquin
 			int		nIndex = System.Windows.Forms.Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar);
 			string	strHelpFile = Path.Combine(System.Windows.Forms.Application.ExecutablePath.Substring(0, nIndex), "Help.htm");
 
-			System.Diagnostics.Process.Start("IExplore.exe", strHelpFile);
+			System.Diagnostics.Process.Start("IExplore.exe", "\"" + strHelpFile + "\"");
 		}
 
 		private void m_miAbout_Click(object sender, System.EventArgs e)
@@ -448,7 +462,7 @@ namespace JeuDeTaquin
 		{
 			Common.COpenSaveShapeFiles		aOpenSaveShape = new Common.COpenSaveShapeFiles(".jdt");
 
-			if (aOpenSaveShape.ReadFile(m_game.IsGameActive(), m_resourcer))
+			if (aOpenSaveShape.ReadFile(m_game, m_resourcer))
 			{
 				m_game.RestoreJeuDeTaquin(this, aOpenSaveShape.GetSelectedFile(), GetClientRect());
 
@@ -461,7 +475,14 @@ namespace JeuDeTaquin
 
 				if (System.IO.File.Exists(aOptions.GetImageTileFile()))
 				{
-					image = Image.FromFile(aOptions.GetImageTileFile());
+					try
+					{
+						image = Image.FromFile(aOptions.GetImageTileFile());
+					}
+					catch (OutOfMemoryException)
+					{
+						// not an image file: no picture
+					}
 				}
 				RefreshFormPicture(image);
 
@@ -505,6 +526,7 @@ namespace JeuDeTaquin
 				{
 					// Do nothing
 				}
+				aKeyOptions.Close();
 			}
 		}
 
@@ -525,6 +547,7 @@ namespace JeuDeTaquin
 				{
 					// Do nothing
 				}
+				aKeyOptions.Close();
 			}
 		}
 

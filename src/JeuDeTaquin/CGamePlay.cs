@@ -88,12 +88,19 @@ namespace JeuDeTaquin
 				}
 			}
 
-			// the tile picture, when its file is there, as the Colors dialog sets it
+			// the tile picture, when its file is there and is a picture, as the Colors dialog sets it
 			COptions options = new COptions();
 			Image image = null;
 			if(File.Exists(options.GetImageTileFile()))
 			{
-				image = Image.FromFile(options.GetImageTileFile());
+				try
+				{
+					image = Image.FromFile(options.GetImageTileFile());
+				}
+				catch(System.OutOfMemoryException)
+				{
+					// not an image file: the tiles show their numbers
+				}
 			}
 			SetTilesBackgroundImage(image);
 			//

@@ -58,6 +58,10 @@ namespace JeuDeTaquin
             {
                 return false;
             }
+            finally
+            {
+                regKey.Close();
+            }
 
             if (Level.Easy > m_eLevel || m_eLevel > Level.Hard)
                 return false;
@@ -88,6 +92,10 @@ namespace JeuDeTaquin
             {
                 return false;
             }
+            finally
+            {
+                regKey.Close();
+            }
 
             return true;
         }
@@ -108,12 +116,16 @@ namespace JeuDeTaquin
             try
             {
                 regKey.SetValue("ColorTile", m_colorTile.ToArgb());
-                regKey.SetValue("ImageTile", m_strTileImageFile);
+                regKey.SetValue("ImageTile", null == m_strTileImageFile ? "" : m_strTileImageFile);
                 regKey.SetValue("ColorBkgrnd", m_colorBkgrnd.ToArgb());
             }
             catch
             {
                 return false;
+            }
+            finally
+            {
+                regKey.Close();
             }
 
             return true;

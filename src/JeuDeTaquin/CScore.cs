@@ -37,6 +37,7 @@ namespace JeuDeTaquin
         {
             m_iLevel  = iLevel;
             m_iMaxScores = iMaxScores;
+            InitScoreItemArray();
 
             // gets scores from registry "SOftware\Tortavio Software\Jeu de Taquin\Score\Level
             //  asi[MaxNumberOfScores], where Level would be 5 or 10 or 15

@@ -73,6 +73,9 @@ namespace JeuDeTaquin
 			format.Alignment = format.LineAlignment = StringAlignment.Center;
 			Brush textBrush = new SolidBrush(GetTextColor());
 			grfx.DrawString(m_iNum.ToString(), font, textBrush, ClientRectangle, format);
+			textBrush.Dispose();
+			format.Dispose();
+			font.Dispose();
 		}
 
 
@@ -84,7 +87,7 @@ namespace JeuDeTaquin
 		Color GetTextColor()
 		{
 			Color color = Color.Black;
-			if (color.GetBrightness() == m_color.GetBrightness())
+			if (m_color.GetBrightness() < 0.5f)
 				color = Color.White;
 			return color;
 		}

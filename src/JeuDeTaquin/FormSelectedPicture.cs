@@ -99,6 +99,8 @@ namespace JeuDeTaquin
 				{
 					grfx.DrawLine(pen, 0, i * iRowHeight, ClientRectangle.Width, i * iRowHeight);
 				}
+				pen.Dispose();
+				brush.Dispose();
 			}
 		}
 

@@ -35,6 +35,24 @@ namespace JeuDeTaquin.Tests
 		}
 
 		[Fact]
+		public void ALevelWithFewerTimesShowsNoneOfTheLevelLoadedBefore()
+		{
+			CScore score = Stored();
+			score.AddScore(10, "Ann");
+			score.AddScore(20, "Bob");
+			score.Save();
+			score = new CScore();
+			score.Load(10, 8);
+			score.AddScore(30, "Cid");
+			score.Save();
+
+			// one CScore for both, as the Best Times tabs use it
+			score = Stored();
+			score.Load(10, 8);
+			Assert.Equal(new[] { "Cid", "" }, Enumerable.Range(0, 2).Select(i => score.GetScore(i).strName));
+		}
+
+		[Fact]
 		public void DeleteRemovesTheChosenTimeAndKeepsTheOthers()
 		{
 			CScore score = Stored();

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -67,43 +68,64 @@ namespace JeuDeTaquin.Tests
 		}
 
 		/// <summary>
-		/// Runs show, which opens a modal dialog T. While it is up: setWrong and OK; a second timer,
-		/// which runs while the message that follows is up, closes the message, then tells whether
-		/// the dialog stayed open and cancels it.
+		/// Runs show. While it runs, a timer hands the modal window on top to answer, which must
+		/// close it. The answer runs from the message queue, so a window that it opens gets its turn.
 		/// </summary>
-		bool StaysOpenAfterAWrongOk<T>(Action<T> setWrong, Action show) where T : Form
+		void Answer(Action show, Action<Form> answer)
 		{
-			T dialog = null;
-			Form formMessage = null;
-			bool bStayed = false;
-			Timer timerOk = new Timer(), timerCheck = new Timer();
-			timerOk.Interval = 100;
-			timerOk.Tick += (sender, ea) =>
+			Timer timer = new Timer();
+			timer.Interval = 300;
+			timer.Tick += (sender, ea) =>
 			{
-				timerOk.Stop();
-				dialog = Application.OpenForms.OfType<T>().Single();
-				setWrong(dialog);
-				dialog.Controls.OfType<Button>().Single(b => "OK" == b.Text).PerformClick();
-			};
-			timerCheck.Interval = 500;
-			timerCheck.Tick += (sender, ea) =>
-			{
-				if(null == formMessage)
+				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+				if(null != form)
 				{
-					formMessage = Application.OpenForms.Cast<Form>().First(f => !(f is T) && !(f is CFormJeuDeTaquin));
-					formMessage.Close();
+					form.BeginInvoke(answer, form);
+				}
+			};
+			timer.Start();
+			show();
+			timer.Stop();
+		}
+
+		/// <summary>
+		/// A window without that button, such as an error message, is closed, so no test waits on it.
+		/// </summary>
+		static void Click(Form form, string strButton)
+		{
+			Button button = form.Controls.OfType<Button>().SingleOrDefault(b => strButton == b.Text);
+			if(null == button)
+				form.Close();
+			else
+				button.PerformClick();
+		}
+
+		/// <summary>
+		/// Runs show, which opens a modal dialog T: setWrong and OK; strAnswer to the message that
+		/// follows; then tells whether the dialog stayed open after it, and cancels it.
+		/// </summary>
+		bool StaysOpenAfterAWrongOk<T>(Action<T> setWrong, Action show, string strAnswer = "OK") where T : Form
+		{
+			bool bOk = false, bMessage = false, bStayed = false;
+			Answer(show, form =>
+			{
+				if(!(form is T))
+				{
+					bMessage = true;
+					Click(form, strAnswer);
+				}
+				else if(!bOk)
+				{
+					bOk = true;
+					setWrong((T)form);
+					Click(form, "OK");
 				}
 				else
 				{
-					timerCheck.Stop();
-					bStayed = dialog.Visible;
-					dialog.Controls.OfType<Button>().Single(b => "Cancel" == b.Text).PerformClick();
+					bStayed = bMessage;
+					Click(form, "Cancel");
 				}
-			};
-			timerOk.Start();
-			timerCheck.Start();
-			show();
-			timerCheck.Stop();
+			});
 			return bStayed;
 		}
 
@@ -118,7 +140,7 @@ namespace JeuDeTaquin.Tests
 		}
 
 		[Fact]
-		public void GameSettingsRefuseOver40RecordedTimesAndStayOpen()
+		public void GameSettingsStayOpenAndSaveNothingOnOver40TimesOrNoToANewLevel()
 		{
 			m_license.IsValidLicense();
 			using(MainForm form = new MainForm())
@@ -130,6 +152,96 @@ namespace JeuDeTaquin.Tests
 						.Controls.OfType<TextBox>().Single().Text = "41",
 					() => form.Menu.MenuItems[2].MenuItems[2].PerformClick()));
 				Assert.Equal((int)COptions.MaxScore.MaxScoresSuggested, new COptions().GetMaxScores());
+
+				// Hard while a game runs, and No to "Level changed"
+				Assert.True(StaysOpenAfterAWrongOk<CFormPreferences>(
+					dialog => dialog.Controls.OfType<GroupBox>().Single(g => "Game Levels" == g.Text)
+						.Controls.OfType<RadioButton>().Single(r => r.Text.StartsWith("Hard")).Checked = true,
+					() => form.Menu.MenuItems[2].MenuItems[2].PerformClick(), "No"));
+				Assert.Equal(COptions.Level.Easy, new COptions().GetLevel());
+			}
+		}
+
+		/// <summary>
+		/// The Save and Open dialogs' file name box starts with the resourcer's temporary name. A
+		/// dialog that comes back, after an error message, is cancelled.
+		/// </summary>
+		static void Choose(Form formFileDialog, string strFile, string strButton)
+		{
+			ComboBox comboFileName = formFileDialog.Controls.OfType<ComboBox>().SingleOrDefault(c => "JdtFile1" == c.Text);
+			if(null == comboFileName)
+			{
+				strButton = "Cancel";
+			}
+			else
+			{
+				comboFileName.Text = strFile;
+			}
+			Click(formFileDialog, strButton);
+		}
+
+		[Fact]
+		public void OpenSavesTheRunningGameWhenAskedThenOpensTheChosenFile()
+		{
+			m_license.IsValidLicense();
+			using(MainForm form = new MainForm())
+			{
+				form.Show();
+				string strFile = Path.GetFullPath("running.jdt");
+				// Game > Open: Yes to "Save current game?", save it, then open that file
+				Answer(() => form.Menu.MenuItems[0].MenuItems[1].PerformClick(), window =>
+				{
+					if(window.Text.StartsWith("Save "))
+						Choose(window, strFile, "Save");
+					else if(window.Text.StartsWith("Open "))
+						Choose(window, strFile, "Open");
+					else
+						Click(window, "Yes");
+				});
+				Assert.Equal(24, CGameSerializable.DeSerialize(strFile).m_matrixTileNumbers.Cast<int>().Count(n => 0 != n));
+				Assert.Equal(24, form.Controls.OfType<CTileControl>().Count());
+			}
+		}
+
+		[Fact]
+		public void ATilePictureThatIsNotAPictureOrIsGoneLeavesTheNumbers()
+		{
+			m_license.IsValidLicense();
+			File.WriteAllText("notapicture.png", "text");
+			COptions options = new COptions();
+			options.SetImageTileFile(Path.GetFullPath("notapicture.png"));
+			options.SaveColors();
+			options.SaveGameSettings();
+			CGame game = new CGame();
+			game.OnNewGame(new Form(), new Rectangle(0, 0, 200, 200));
+			game.Save(Path.GetFullPath("withpicture.jdt"));
+
+			using(MainForm form = new MainForm())
+			{
+				form.Show();
+				// View > Image
+				form.Menu.MenuItems[1].MenuItems[3].PerformClick();
+				// Options > Colors: Tile Image and OK
+				Answer(() => form.Menu.MenuItems[2].MenuItems[0].PerformClick(), colors =>
+				{
+					colors.Controls.OfType<GroupBox>().Single().Controls.OfType<RadioButton>()
+						.Single(r => "Tile Image" == r.Text).Checked = true;
+					Click(colors, "OK");
+				});
+				// Game > Open: No to "Save current game?", then the saved game with that picture
+				Answer(() => form.Menu.MenuItems[0].MenuItems[1].PerformClick(), window =>
+				{
+					if(window.Text.StartsWith("Open "))
+						Choose(window, Path.GetFullPath("withpicture.jdt"), "Open");
+					else
+						Click(window, "No");
+				});
+				Assert.Equal(24, form.Controls.OfType<CTileControl>().Count());
+
+				options.SetImageTileFile(Path.GetFullPath("gone.png"));
+				options.SaveColors();
+				form.Menu.MenuItems[1].MenuItems[3].PerformClick();
+				Assert.True(form.OwnedForms.OfType<FormSelectedPicture>().Single().Visible);
 			}
 		}
 
