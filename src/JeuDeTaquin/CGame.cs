@@ -370,30 +370,27 @@ namespace JeuDeTaquin
 		}
 
 		/// <summary>
-		/// iMinutes holds hours and iSeconds holds minutes. Hours appear only when non-zero, and
-		/// the minutes are then padded to two digits: 3725 gives "1:02:05", 125 gives "2:05" and 5
-		/// gives "0:05".
+		/// Hours appear only when non-zero, and the minutes are then padded to two digits: 3725
+		/// gives "1:02:05", 125 gives "2:05" and 5 gives "0:05".
 		/// </summary>
 		public static string GetTimeStr(int iElapsedTime)
 		{
 			int iProgress = iElapsedTime;
 			//
 			// hours
-			int iHour = iProgress;
-
-			int iMinutes = (0 < iHour? iHour / 3600 : 0);
-			iProgress = iHour - (iMinutes * 3600);
+			int iHours = (0 < iProgress ? iProgress / 3600 : 0);
+			iProgress = iProgress - (iHours * 3600);
 			//
 			// minutes
-			int iSeconds = (0 < iProgress ? iProgress / 60 : 0);
-			iProgress = iProgress - (iSeconds * 60);
+			int iMinutes = (0 < iProgress ? iProgress / 60 : 0);
+			iProgress = iProgress - (iMinutes * 60);
 
 
-			int iSecs = iProgress;
+			int iSeconds = iProgress;
 			//
-			string strProgress = (0 < iMinutes ? iMinutes.ToString()+":" : "")+
-				((0 < iMinutes && 10 > iSeconds)?"0":"")+ iSeconds.ToString()+
-				((10 <= iSecs) ? ":":":0")+iSecs.ToString();
+			string strProgress = (0 < iHours ? iHours.ToString()+":" : "")+
+				((0 < iHours && 10 > iMinutes)?"0":"")+ iMinutes.ToString()+
+				((10 <= iSeconds) ? ":":":0")+iSeconds.ToString();
 
 			//
 			return strProgress;
