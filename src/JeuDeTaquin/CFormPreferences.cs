@@ -108,7 +108,7 @@ namespace JeuDeTaquin
 			//
 			int nScore;
 			// A failed parse leaves nScore at 0; only values above 40 are rejected here.
-			if (!Int32.TryParse(this.m_txtScore.Text, out nScore) || 40 < nScore)
+			if (!Int32.TryParse(this.m_txtScore.Text, out nScore) || (int)COptions.MaxScore.MaxScoresAllowed < nScore)
 			{
 				String strMsg = CFormJeuDeTaquin.m_resourcer.GetString("IDS_DLGPREFERENCES_INVALIDNBOFGAMES");
 				String strTitle = CFormJeuDeTaquin.m_resourcer.GetString("IDS_GAME_NAME");

@@ -47,7 +47,7 @@ namespace JeuDeTaquin
 			m_Score = new CScore();
 			m_levelScore = COptions.Level.Unknown;
 			m_levelSelected = COptions.Level.Unknown;
-			m_iMaxScores = 8;
+			m_iMaxScores = (int)COptions.MaxScore.MaxScoresSuggested;
 			
 		}
 

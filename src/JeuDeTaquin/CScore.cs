@@ -156,8 +156,8 @@ namespace JeuDeTaquin
             int i = 0, iSrc = 0;
 
             // Line that needs deletion
-            ScoreItem[] aTempSi = new ScoreItem[COptions.m_ciMaxNameLength]; //max nb scores = 40
-            for( i = 0; i < COptions.m_ciMaxNameLength; i++ )
+            ScoreItem[] aTempSi = new ScoreItem[(int)COptions.MaxScore.MaxScoresAllowed];
+            for( i = 0; i < (int)COptions.MaxScore.MaxScoresAllowed; i++ )
             {
                 if( iIndex != i )
                 {
@@ -168,7 +168,7 @@ namespace JeuDeTaquin
 
             // Remove the stored scores of the level
             this.Clear();
-            for( i = 0; i < COptions.m_ciMaxNameLength; i++ )
+            for( i = 0; i < (int)COptions.MaxScore.MaxScoresAllowed; i++ )
             {
                 m_asi[i] = aTempSi[i];
             }
@@ -244,8 +244,8 @@ namespace JeuDeTaquin
 
         private void InitScoreItemArray()
         {
-            m_asi = new ScoreItem[COptions.m_ciMaxNameLength];
-            for(int i = 0; i<COptions.m_ciMaxNameLength; i++)
+            m_asi = new ScoreItem[(int)COptions.MaxScore.MaxScoresAllowed];
+            for(int i = 0; i<(int)COptions.MaxScore.MaxScoresAllowed; i++)
             {
                 m_asi[i].iScore = 0;
                 m_asi[i].iTimeStamp = 0;
