@@ -176,7 +176,7 @@ namespace JeuDeTaquin
 
 		public void RefreshTiles()
 		{
-			if(((null != m_matrixTile) & (null != m_gameSerial)))
+			if(null != m_matrixTile && null != m_gameSerial)
 			{
 				// load the invidual images
 				for(int i = 0; i < m_gameSerial.m_iRows; i ++)
