@@ -29,10 +29,9 @@ namespace Common
 			{
                 String strGameName = resourcer.GetString("IDS_GAME_NAME"),
                        strMsg = resourcer.GetString("IDS_OPENSAVE_SAVEGAME");
-                var ctx = new ApplicationContext();
-                var res = System.Windows.Forms.MessageBox.Show(ctx.MainForm, strMsg, strGameName,
-                                                               System.Windows.Forms.MessageBoxButtons.YesNo,
-															   System.Windows.Forms.MessageBoxIcon.Question);
+                DialogResult res = MessageBox.Show(strMsg, strGameName,
+                                                   MessageBoxButtons.YesNo,
+                                                   MessageBoxIcon.Question);
                 
                 if (DialogResult.Yes == res)
                 {
