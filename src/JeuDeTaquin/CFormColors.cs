@@ -15,7 +15,7 @@ namespace JeuDeTaquin
 	{
 		private System.Windows.Forms.Button m_btnOk;
 		private System.Windows.Forms.Button m_btnCancel;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label m_lblBkgrndCaption;
 		private System.Windows.Forms.RadioButton m_radioTileColor;
 		private System.Windows.Forms.Label m_lblTiles;
 		private System.Windows.Forms.Button m_btnTiles;
@@ -255,7 +255,7 @@ namespace JeuDeTaquin
 		{
 			m_btnOk = new System.Windows.Forms.Button();
 			m_btnCancel = new System.Windows.Forms.Button();
-			label1 = new System.Windows.Forms.Label();
+			m_lblBkgrndCaption = new System.Windows.Forms.Label();
 			m_radioTileColor = new System.Windows.Forms.RadioButton();
 			m_lblTiles = new System.Windows.Forms.Label();
 			m_btnTiles = new System.Windows.Forms.Button();
@@ -286,11 +286,11 @@ namespace JeuDeTaquin
 			m_btnCancel.Text = "Cancel";
 			
 			// Background label
-			label1.Location = new System.Drawing.Point(16, 28);
-			label1.Name = "label1";
-			label1.Size = new System.Drawing.Size(80, 16);
-			label1.TabIndex = 19;
-			label1.Text = "Background:";
+			m_lblBkgrndCaption.Location = new System.Drawing.Point(16, 28);
+			m_lblBkgrndCaption.Name = "m_lblBkgrndCaption";
+			m_lblBkgrndCaption.Size = new System.Drawing.Size(80, 16);
+			m_lblBkgrndCaption.TabIndex = 19;
+			m_lblBkgrndCaption.Text = "Background:";
 			
 			// Tile color 
 			m_radioTileColor.Location = new System.Drawing.Point(16, 80);
@@ -339,7 +339,7 @@ namespace JeuDeTaquin
 					m_pictTileImage,
 					m_gbDelimiter,
 					m_radioTileImage,
-					label1,
+					m_lblBkgrndCaption,
 					m_radioTileColor,
 					m_lblTiles,
 					m_btnTiles,

@@ -17,7 +17,7 @@ namespace JeuDeTaquin
 		private System.Windows.Forms.MenuItem m_miSaveGame;
 		private System.Windows.Forms.MenuItem m_miCloseGame;
 		private System.Windows.Forms.MenuItem m_miExitGame;
-		private System.Windows.Forms.MenuItem menuItem7;
+		private System.Windows.Forms.MenuItem m_miSeparatorGame;
 		private System.Windows.Forms.MenuItem m_mPopOptions;
 		private System.Windows.Forms.MenuItem m_miColors;
 		private System.Windows.Forms.MenuItem m_miTimes;
@@ -33,10 +33,10 @@ namespace JeuDeTaquin
 		private System.Windows.Forms.ToolBarButton m_tbBtnOpen;
 		private System.Windows.Forms.ToolBarButton m_tbBtnSave;
 		private System.Windows.Forms.Timer m_timerScore;
-		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem m_mPopView;
 		private System.Windows.Forms.MenuItem m_miToolbar;
 		private System.Windows.Forms.MenuItem m_miStatusBar;
-		private System.Windows.Forms.MenuItem menuItem4;
+		private System.Windows.Forms.MenuItem m_miSeparatorView;
 		private System.Windows.Forms.MenuItem m_miPicture;
 		private System.Windows.Forms.StatusBar m_statusBar;
 		private System.Windows.Forms.StatusBarPanel m_sBarPanelScore;
@@ -641,12 +641,12 @@ namespace JeuDeTaquin
 			this.m_miOpenGame = new System.Windows.Forms.MenuItem();
 			this.m_miSaveGame = new System.Windows.Forms.MenuItem();
 			this.m_miCloseGame = new System.Windows.Forms.MenuItem();
-			this.menuItem7 = new System.Windows.Forms.MenuItem();
+			this.m_miSeparatorGame = new System.Windows.Forms.MenuItem();
 			this.m_miExitGame = new System.Windows.Forms.MenuItem();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.m_mPopView = new System.Windows.Forms.MenuItem();
 			this.m_miToolbar = new System.Windows.Forms.MenuItem();
 			this.m_miStatusBar = new System.Windows.Forms.MenuItem();
-			this.menuItem4 = new System.Windows.Forms.MenuItem();
+			this.m_miSeparatorView = new System.Windows.Forms.MenuItem();
 			this.m_miPicture = new System.Windows.Forms.MenuItem();
 			this.m_mPopOptions = new System.Windows.Forms.MenuItem();
 			this.m_miColors = new System.Windows.Forms.MenuItem();
@@ -674,7 +674,7 @@ namespace JeuDeTaquin
 			// 
 			this.m_mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					   this.m_mPopGame,
-																					   this.menuItem1,
+																					   this.m_mPopView,
 																					   this.m_mPopOptions,
 																					   this.m_mPopHelp});
 			// 
@@ -686,7 +686,7 @@ namespace JeuDeTaquin
 																					   this.m_miOpenGame,
 																					   this.m_miSaveGame,
 																					   this.m_miCloseGame,
-																					   this.menuItem7,
+																					   this.m_miSeparatorGame,
 																					   this.m_miExitGame});
 			this.m_mPopGame.Text = "&Game";
 			// 
@@ -714,10 +714,10 @@ namespace JeuDeTaquin
 			this.m_miCloseGame.Text = "&Close\tCtrl+C";
 			this.m_miCloseGame.Click += new System.EventHandler(this.m_miCloseGame_Click);
 			// 
-			// menuItem7
+			// m_miSeparatorGame
 			// 
-			this.menuItem7.Index = 4;
-			this.menuItem7.Text = "-";
+			this.m_miSeparatorGame.Index = 4;
+			this.m_miSeparatorGame.Text = "-";
 			// 
 			// m_miExitGame
 			// 
@@ -725,16 +725,16 @@ namespace JeuDeTaquin
 			this.m_miExitGame.Text = "&Exit";
 			this.m_miExitGame.Click += new System.EventHandler(this.m_miExitGame_Click);
 			// 
-			// menuItem1
+			// m_mPopView
 			// 
-			this.menuItem1.Index = 1;
-			this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.m_mPopView.Index = 1;
+			this.m_mPopView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					   this.m_miToolbar,
 																					   this.m_miStatusBar,
-																					   this.menuItem4,
+																					   this.m_miSeparatorView,
 																					   this.m_miPicture});
-			this.menuItem1.Text = "&View";
-			this.menuItem1.Popup += new System.EventHandler(this.OnViewPopup);
+			this.m_mPopView.Text = "&View";
+			this.m_mPopView.Popup += new System.EventHandler(this.OnViewPopup);
 			// 
 			// m_miToolbar
 			// 
@@ -748,10 +748,10 @@ namespace JeuDeTaquin
 			this.m_miStatusBar.Text = "&Status Bar";
 			this.m_miStatusBar.Click += new System.EventHandler(this.m_miStatusBar_Click);
 			// 
-			// menuItem4
+			// m_miSeparatorView
 			// 
-			this.menuItem4.Index = 2;
-			this.menuItem4.Text = "-";
+			this.m_miSeparatorView.Index = 2;
+			this.m_miSeparatorView.Text = "-";
 			// 
 			// m_miPicture
 			// 
